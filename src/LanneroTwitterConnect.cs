@@ -92,10 +92,11 @@ public class LanneroTwitterConnect : MonoBehaviour
             ProfileEvents.OnSocialActionCancelled += OnSocialActionCancelled;
             ProfileEvents.OnSoomlaProfileInitialized += OnSoomlaProfileInitialized;
             SoomlaProfile.Initialize();
-            // Both flags are reset on every opening so that the next opening logs in and posts
-            // again.
+            // Both flags and the close timer are reset on every opening so that the next opening
+            // logs in and posts again.
             displayStatusWindowFlag = true;
             displayLoginWindowFlag = true;
+            startTime = 0;
         }
         else
         {

@@ -73,7 +73,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Stops the tween; only when complete is true does the value jump to its end.</summary>
-        public void Kill(bool complete = false)
+        public void Kill(bool complete)
         {
             if (active && complete)
                 setter(endValue);

@@ -13,8 +13,6 @@ namespace Soomla.Profile
 
     public class UserProfile
     {
-        public Provider Provider;
-        public string Username;
     }
 
     public static class ProfileEvents
@@ -63,7 +61,7 @@ namespace Soomla.Profile
             else
             {
                 loggedIn.Add(provider);
-                ProfileEvents.OnLoginFinished?.Invoke(new UserProfile { Provider = provider, Username = "player" }, "");
+                ProfileEvents.OnLoginFinished?.Invoke(new UserProfile(), "");
             }
         }
 

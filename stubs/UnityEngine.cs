@@ -159,7 +159,6 @@ namespace UnityEngine
     public class Transform : Component
     {
         readonly List<Transform> children = new List<Transform>();
-        Transform parent;
 
         public int childCount
         {
@@ -171,13 +170,9 @@ namespace UnityEngine
             return children[index];
         }
 
-        public void SetParent(Transform newParent)
+        public void SetParent(Transform parent)
         {
-            if (parent != null)
-                parent.children.Remove(this);
-            parent = newParent;
-            if (newParent != null)
-                newParent.children.Add(this);
+            parent.children.Add(this);
         }
     }
 

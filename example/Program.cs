@@ -21,7 +21,7 @@ public static class Program
         sound.PlayMusic(true);
         sound.playSfx("ButtonClick");
         Engine.RunFrame();
-        AudioSource music = sound.gameObject.GetComponents<AudioSource>().First(source => source.clip != null);
+        AudioSource music = sound.gameObject.GetComponents<AudioSource>().First(source => source.loop);
         Console.WriteLine("Sound: music " + music.clip.name + " playing " + music.isPlaying + ", loop " + music.loop);
 
         // Gallery: one swipe to the left.

@@ -103,8 +103,9 @@ public class LanneroTwitterConnect : MonoBehaviour
             if (titleMenuManager != null)
                 titleMenuManager.LoadMessagePanel("No Internet Available");
 
-            // Without internet, nothing is subscribed and only the close timer is started, so the
-            // message shows for about one second.
+            // Without internet, nothing is subscribed, the login step is skipped and only the close
+            // timer is started, so the message shows for about one second.
+            displayLoginWindowFlag = false;
             startTime = Time.realtimeSinceStartup;
         }
     }
@@ -270,8 +271,8 @@ public class LanneroTwitterConnect : MonoBehaviour
         // startTime stays zero until a result or a missing connection sets it, so no close is
         // scheduled before then. Once set, the component disables itself on the first frame more
         // than one second later in real time, ignoring timeScale. Example: a result at 12.3 s
-        // closes the dialog after 13.3 s. This check comes first so that nothing else runs once a
-        // close is pending.
+        // closes the dialog after 13.3 s. This check comes first; once a close is pending, only
+        // Escape can still close the dialog sooner.
         if (startTime > 0 && Time.realtimeSinceStartup - startTime > timeout)
         {
             this.enabled = false;
@@ -324,7 +325,6 @@ public class LanneroTwitterConnect : MonoBehaviour
             }
             displayStatusWindowFlag = false;
             GameManager.Instance.IsSocialDialogOpen = true;
-            UpdateStory();
         }
         else if (Input.GetKeyDown(KeyCode.Escape) && !SoomlaProfile.IsLoggedIn(Provider.TWITTER))
         {
@@ -378,10 +378,10 @@ public class LanneroTwitterConnect : MonoBehaviour
     }
 
     /// <summary>
-    /// Uploading a new image is not performed.
+    /// Uploading a new image is not performed, so the close timer starts at once.
     /// </summary>
     private void UploadImage()
     {
-
+        startTime = Time.realtimeSinceStartup;
     }
 }

@@ -11,6 +11,8 @@ public class SoundManager : MonoBehaviour
 {
     private AudioSource musicAudioSource;
     private List<AudioSource> audioSourcePool = new List<AudioSource>();
+    // Paused loops, which are kept out of reuse until they are resumed or stopped.
+    private HashSet<AudioSource> pausedSources = new HashSet<AudioSource>();
     public List<AudioClip> sfxClips = new List<AudioClip>();
     public List<AudioClip> musicClips = new List<AudioClip>();
     public int audioSourcePoolSize = 4;
@@ -40,10 +42,15 @@ public class SoundManager : MonoBehaviour
 
     void Awake ()
     {
-	    // Keeps this object, along with its music and pooled sources, alive across scene loads.
-	    if(SoundManager.Instance != null)
+	    // Keeps the first manager, along with its music and pooled sources, alive across scene
+	    // loads; a copy that a reloaded scene brings is destroyed.
+	    if(SoundManager.Instance == this)
         {
             DontDestroyOnLoad(this.gameObject);
+        }
+        else
+        {
+            Destroy(this.gameObject);
         }
     }
 
@@ -152,11 +159,13 @@ public class SoundManager : MonoBehaviour
 
     AudioSource GetAudioSourceFromPool()
     {
-        // Prefers an idle source. When every source is busy, the first one is reused, and
-        // PlayOneShot layers onto it. The pool needs at least one source.
+        // Prefers an idle source that holds no paused loop. When every source is busy, the first
+        // one is reused, and PlayOneShot layers onto it. An effect played before Start has run
+        // builds the pool here. The pool needs at least one source.
+        Start();
         foreach (AudioSource source in audioSourcePool)
         {
-            if (source.isPlaying == false)
+            if (source.isPlaying == false && !pausedSources.Contains(source))
             {
                 return source;
             }
@@ -213,8 +222,12 @@ public class SoundManager : MonoBehaviour
         if (tempClip != null)
         {
             AudioSource source = GetAudioSourceFromPool();
-            // PlayOneShot leaves source.clip unchanged, so one-shot effects cannot be found by
-            // name later. Only looped effects assign clip.
+            // PlayOneShot leaves source.clip unchanged, so an idle source is given the clip for
+            // SfxIsPlaying and the stop methods to find it by name; a busy one keeps its own clip.
+            if (source.isPlaying == false)
+            {
+                source.clip = tempClip;
+            }
             source.PlayOneShot(tempClip, volume);
         }
     }
@@ -247,6 +260,7 @@ public class SoundManager : MonoBehaviour
         if (source != null)
         {
             source.Pause();
+            pausedSources.Add(source);
         }
     }
 
@@ -257,6 +271,7 @@ public class SoundManager : MonoBehaviour
         if (source != null)
         {
             source.Stop();
+            pausedSources.Remove(source);
         }
     }
 
@@ -269,6 +284,7 @@ public class SoundManager : MonoBehaviour
             if (source != null)
             {
                 source.Play();
+                pausedSources.Remove(source);
             }
         }
     }

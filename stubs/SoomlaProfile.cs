@@ -48,6 +48,7 @@ namespace Soomla.Profile
         /// <summary>Fails without a network connection.</summary>
         public static void Login(Provider provider)
         {
+            Debug.Log("SoomlaProfile: Login " + provider);
             LoginResult result = Application.internetReachability == NetworkReachability.NotReachable ? LoginResult.Failed : NextLogin;
             NextLogin = LoginResult.Finished;
             if (result == LoginResult.Cancelled)

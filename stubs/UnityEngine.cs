@@ -31,6 +31,18 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// Destroys a game object with its components at once, where Unity waits for the frame's
+        /// end.
+        /// </summary>
+        public static void Destroy(Object obj)
+        {
+            var go = (GameObject)obj;
+            go.destroyed = true;
+            go.components.ForEach(component => component.destroyed = true);
+            Engine.objects.Remove(go);
+        }
+
+        /// <summary>
         /// No scene is ever unloaded here, so every object already outlives its scene.
         /// </summary>
         public static void DontDestroyOnLoad(Object target)
@@ -236,12 +248,8 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToList())
                 go.SetActive(false);
-            foreach (GameObject go in objects)
-            {
-                go.destroyed = true;
-                go.components.ForEach(component => component.destroyed = true);
-            }
-            objects.Clear();
+            foreach (GameObject go in objects.ToList())
+                Object.Destroy(go);
             Time.realtimeSinceStartup = FrameTime;
             Input.Clear();
             Debug.History.Clear();

@@ -39,7 +39,7 @@ public class LanneroTwitterConnectTests
         Engine.RunFrame();
         Assert.Equal("Login Succesfull", menu.messageText.text);
         Engine.RunFrame();
-        Assert.Equal("UPDATE_STATUS: My New Status", SoomlaProfile.Posts[0]);
+        Assert.Equal(new[] { "UPDATE_STATUS: My New Status" }, SoomlaProfile.Posts);
         Assert.Equal("Tweet Successful", menu.messageText.text);
         Engine.RunFor(0.9f);
         Assert.True(dialog.enabled);
@@ -63,13 +63,15 @@ public class LanneroTwitterConnectTests
     [InlineData(TWITTER_ACTION_FSM.LIKE_PAGE, "LIKE: examplesoft.page")]
     [InlineData(TWITTER_ACTION_FSM.INVITE, "INVITE: Welcome to Examplesoft")]
     [InlineData(TWITTER_ACTION_FSM.UPDATE_SCREENSHOT, "UPLOAD_IMAGE: Title Screen Shot")]
-    [InlineData(TWITTER_ACTION_FSM.UPLOAD_IMAGE, "UPDATE_STORY: Rescue Birds from cages and be a 'BIRD SAVIOR'")]
-    public void EachActionPostsWhatItChose(TWITTER_ACTION_FSM action, string firstPost)
+    [InlineData(TWITTER_ACTION_FSM.UPLOAD_IMAGE)]
+    public void EachActionPostsOnlyWhatItChoseAndCloses(TWITTER_ACTION_FSM action, params string[] posts)
     {
         Open(action);
         Engine.RunFrame();
         Engine.RunFrame();
-        Assert.Equal(firstPost, SoomlaProfile.Posts[0]);
+        Assert.Equal(posts, SoomlaProfile.Posts);
+        Engine.RunFor(1.1f);
+        Assert.False(dialog.enabled);
     }
 
     [Fact]
@@ -78,6 +80,8 @@ public class LanneroTwitterConnectTests
         Application.internetReachability = NetworkReachability.NotReachable;
         Open(TWITTER_ACTION_FSM.UPDATE_STATUS);
         Assert.Equal("No Internet Available", menu.messageText.text);
+        Engine.RunFrame();
+        Assert.DoesNotContain("SoomlaProfile: Login TWITTER", Debug.History);
         Engine.RunFor(1.1f);
         Assert.False(dialog.enabled);
         Assert.Empty(SoomlaProfile.Posts);

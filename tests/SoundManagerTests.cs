@@ -86,6 +86,10 @@ public class SoundManagerTests
     [Fact]
     public void DontInterruptSkipsAPlayingClipAndDontCarePlaysIt()
     {
+        sound.playSfx("alarm");
+        sound.playSfx("alarm", 0.5f, SoundInterruptType.DontInterrupt);
+        Assert.Equal(1, Logged("PlayOneShot alarm"));
+
         sound.playSfx("engine", true);
         sound.playSfx("engine", 0.5f, SoundInterruptType.DontInterrupt, new[] { "alarm" });
         sound.playSfx("engine", 0.5f, new Vector3(), SoundInterruptType.DontInterrupt, new[] { "alarm" });
@@ -118,6 +122,15 @@ public class SoundManagerTests
         Assert.Equal(0, Logged("PlayClipAtPoint engine at (0, 0, 0)"));
         Assert.True(sound.SfxIsPlaying("engine"));
         Assert.False(sound.SfxIsPlaying("alarm"));
+    }
+
+    [Fact]
+    public void AnEffectPlaysOnALazyInstanceBeforeItsStart()
+    {
+        Engine.Reset();
+        SoundManager.Instance.sfxClips.Add(sound.sfxClips[0]);
+        SoundManager.Instance.playSfx("engine");
+        Assert.Equal(1, Logged("PlayOneShot engine"));
     }
 
     [Fact]

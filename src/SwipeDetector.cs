@@ -37,8 +37,7 @@ public class SwipeDetector : MonoBehaviour
         }
 
         string sPath = string.Format("{0}", index);
-        Sprite sprite = Resources.Load<Sprite>(sPath);
-        return sprite;
+        return Resources.Load<Sprite>(sPath);
     }
 
     void Update()
@@ -66,11 +65,11 @@ public class SwipeDetector : MonoBehaviour
         // Only horizontal travel counts. A start x of 100 and an end x of 300 give 200, which
         // steps back one picture if minSwipeDistX is below 200.
         Vector3 dragVectorDirection = (new Vector3(x, 0, 0) - new Vector3(startPos.x, 0, 0));
-        float lengthy = dragVectorDirection.magnitude;
-        if (lengthy > minSwipeDistX)
+        float swipeDistance = dragVectorDirection.magnitude;
+        if (swipeDistance > minSwipeDistX)
         {
-            float signy = Mathf.Sign(x - startPos.x);
-            if (signy > 0) //swipping right
+            float swipeDirection = Mathf.Sign(x - startPos.x);
+            if (swipeDirection > 0) //swipping right
             {
                 // The outgoing picture moves to the background before being replaced.
                 bgImg.sprite = img.sprite;
@@ -79,7 +78,7 @@ public class SwipeDetector : MonoBehaviour
                 Debug.Log("Swiping Right");
 
             }
-            else if (signy < 0) //swipping left
+            else if (swipeDirection < 0) //swipping left
             {
                 bgImg.sprite = img.sprite;
                 img.sprite = GetImage(++GameManager.Instance.IMAGE_INDEX);

@@ -57,14 +57,13 @@ public class SoundManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        int i = 0;
         // Pool sources are added to this same game object. The size is read only here, so changing
         // audioSourcePoolSize afterwards has no effect.
         if (audioSourcePool.Count == 0)
         {
-            for (i = 0; i < audioSourcePoolSize; ++i)
+            for (int i = 0; i < audioSourcePoolSize; ++i)
             {
-                audioSourcePool.Add((gameObject.AddComponent<AudioSource>() as AudioSource));
+                audioSourcePool.Add(gameObject.AddComponent<AudioSource>());
             }
         }
     }
@@ -105,7 +104,7 @@ public class SoundManager : MonoBehaviour
                 // every track.
                 if (musicAudioSource == null)
                 {
-                    musicAudioSource = gameObject.AddComponent<AudioSource>() as AudioSource;
+                    musicAudioSource = gameObject.AddComponent<AudioSource>();
 
 
                 }

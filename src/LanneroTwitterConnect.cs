@@ -304,7 +304,7 @@ public class LanneroTwitterConnect : MonoBehaviour
                     }
                 case TWITTER_ACTION_FSM.LIKE_PAGE:
                     {
-                        LikeFacebookPage();
+                        LikePage();
                         break;
                     }
                 case TWITTER_ACTION_FSM.INVITE:
@@ -314,7 +314,7 @@ public class LanneroTwitterConnect : MonoBehaviour
                     }
                 case TWITTER_ACTION_FSM.UPDATE_SCREENSHOT:
                     {
-                        UploadCurrentScreenShotOnFacebook();
+                        UploadCurrentScreenShot();
                         break;
                     }
                 case TWITTER_ACTION_FSM.UPLOAD_IMAGE:
@@ -354,7 +354,7 @@ public class LanneroTwitterConnect : MonoBehaviour
     /// Implements LikePage method of Soomla Profile.
     /// This responsible for liking the page.
     /// </summary>
-    private void LikeFacebookPage()
+    private void LikePage()
     {
         SoomlaProfile.Like(Provider.TWITTER, "examplesoft.page");
     }
@@ -372,7 +372,7 @@ public class LanneroTwitterConnect : MonoBehaviour
     /// Implements UploadCurrentScreenShot of Soomla Profile.
     /// This responsible for taking screenshot + posting screenshot on twitter.
     /// </summary>
-    private void UploadCurrentScreenShotOnFacebook()
+    private void UploadCurrentScreenShot()
     {
         SoomlaProfile.UploadCurrentScreenShot(this, Provider.TWITTER, "Title Screen Shot", "Message it");
     }

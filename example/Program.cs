@@ -7,7 +7,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The host's part: builds the scene objects as the game's scene holds them, with their inspector
-/// values, then runs frames and feeds input to each of the five jobs.
+/// values, then runs frames and feeds input to the sound manager, the gallery, the snapping list and
+/// the Twitter dialog.
 /// </summary>
 public static class Program
 {
